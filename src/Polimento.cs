@@ -1,0 +1,12 @@
+/*
+ * Polishing task state; Tarefas counts its reward only once concluido is set.
+ */
+using TMPro;
+using UnityEngine;
+
+
+public class Polimento : MonoBehaviour
+{
+    public bool concluido;
+    public int recompensa;
+}

@@ -1,0 +1,15 @@
+/*
+ * One required resource; Reparo adds each custoCompra into its repair cost sum.
+ */
+using TMPro;
+using UnityEngine;
+
+using static GameController;
+
+public class RecursosNecessariosUI : MonoBehaviour
+{
+    public Recurso tipoRecurso;
+    public int quantidade;
+    public bool concluido;
+    public int custoCompra;
+}

@@ -490,7 +490,7 @@ public class Inventario : MonoBehaviour
 
     #region metodos UI inventario Estrutura
 
-    void ApagarTodosUIContentEstrutura()
+    public void ApagarTodosUIContentEstrutura()
     {
         for (int i = 0; i < contentEstrutura.childCount; i++)
         {

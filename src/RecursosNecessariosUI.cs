@@ -8,7 +8,7 @@ using static GameController;
 
 public class RecursosNecessariosUI : MonoBehaviour
 {
-    public Recurso tipoRecurso;
+    public GameController.Recurso tipoRecurso;
     public int quantidade;
     public bool concluido;
     public int custoCompra;

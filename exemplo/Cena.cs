@@ -22,6 +22,7 @@ public class Cena
     public Camera camera;
     public Transform alvo;
     public SlotInventarioUI slotEquipamento;
+    public RectTransform barraProgressoIF, barraProgressoIA;
     public Tarefas tarefasMotor;
 
     public Cena()
@@ -72,8 +73,8 @@ public class Cena
         inventario.textRecompensaTotal = Texto("TextRecompensaTotal", inventario.CanvasRecursosNecessarios.transform);
         inventario.textRecursosNecessarios = Texto("TextRecursoNecessario", null);
         Hospedeiro.Prefab(inventario.textRecursosNecessarios.gameObject);
-        Definir(inventario, "canvasBarraProgressoIF", BarraProgresso("BarraProgressoIF", canvas));
-        Definir(inventario, "canvasBarraProgressoIA", BarraProgresso("BarraProgressoIA", canvas));
+        Definir(inventario, "canvasBarraProgressoIF", barraProgressoIF = BarraProgresso("BarraProgressoIF", canvas));
+        Definir(inventario, "canvasBarraProgressoIA", barraProgressoIA = BarraProgresso("BarraProgressoIA", canvas));
         #endregion
 
         #region Jogador e itens

@@ -37,8 +37,8 @@ public static class Program
             {
                 case "andar": cena.Andar(N(1), N(2), N(3)); return null;
                 case "esperar": cena.Esperar(N(1)); return null;
-                case "selecionar": Slot(cena.inventario.contentTransform, c[1])?.slotSelec(); break;
-                case "selecionarEstrutura": Slot(cena.inventario.contentEstrutura, c[1])?.slotSelec(); break;
+                case "selecionar": Slot(cena.inventario.contentTransform, c[1]).slotSelec(); break;
+                case "selecionarEstrutura": Slot(cena.inventario.contentEstrutura, c[1]).slotSelec(); break;
                 case "divisor":
                     cena.inventario.sliderDivisorItens.value = N(1);
                     cena.inventario.AlterandoValorSliderDivisorItens();
@@ -122,10 +122,9 @@ public static class Program
         {
             linhas.Add("aviso: " + cena.gameController.textRegra2Acoes.text.Replace("\n", " "));
         }
-        foreach (string nome in new[] { "BarraProgressoIF", "BarraProgressoIA" })
+        foreach (RectTransform barra in new[] { cena.barraProgressoIF, cena.barraProgressoIA })
         {
-            Transform barra = Filhos(cena.gameController.CanvasUI).First(t => t.name == nome);
-            linhas.Add($"{nome}: ativa {SimNao(barra.gameObject.activeSelf)}, preenchimento {F(barra.GetChild(1).GetComponent<UnityEngine.UI.Image>().fillAmount)}");
+            linhas.Add($"{barra.name}: ativa {SimNao(barra.gameObject.activeSelf)}, preenchimento {F(barra.GetChild(1).GetComponent<UnityEngine.UI.Image>().fillAmount)}");
         }
         Animator animInimigo = cena.inimigo.transform.GetChild(0).GetComponent<Animator>();
         linhas.Add($"inimigo {cena.inimigo.transform.position} avistou: {SimNao(cena.inimigo.avistouPlayer)} andando: {SimNao(animInimigo.GetBool("walk"))} ataques: {animInimigo.ContarGatilho("attack")}");

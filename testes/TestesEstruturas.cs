@@ -174,11 +174,12 @@ public class TestesEstruturas
     public void Barra_de_progresso_aparece_sobre_o_alvo_e_some()
     {
         cena.Quadro();
-        RectTransform barra = (RectTransform)cena.gameController.CanvasUI.GetChild(cena.gameController.CanvasUI.childCount - 2);
+        RectTransform barra = cena.barraProgressoIF;
         inventario.BarraProgressoReparo(cena.oficina.transform, 0.6f);
         cena.Quadro();
         Assert.True(barra.gameObject.activeSelf);
         Assert.Equal(0.6f, barra.GetChild(1).GetComponent<Image>().fillAmount);
+        Assert.Equal(0.6f, cena.barraProgressoIA.GetChild(1).GetComponent<Image>().fillAmount);
         Assert.Equal(cena.camera.WorldToScreenPoint(cena.oficina.transform.position).x, barra.position.x, 3);
         cena.Esperar(1);
         Assert.False(barra.gameObject.activeSelf);

@@ -120,7 +120,6 @@ public class Cena
         veiculo.nomeCarro = "Carro teste";
         veiculo.raioDeteccao = 1.5f;
         veiculo.assentoPlayer = Filho("Assento", carro.transform);
-        veiculo.cameraLookAt = carro.transform;
         veiculo.GOPortaAnimadaEsq = Filho("PortaEsq", carro.transform).gameObject;
         veiculo.GOPortaAnimadaEsq.AddComponent<Animator>();
         veiculo.GOPortaAnimadaDir = Filho("PortaDir", carro.transform).gameObject;
@@ -128,7 +127,6 @@ public class Cena
         veiculo.transfInventario = Filho("Inventario", carro.transform);
         veiculo.listaItens = new List<Item>();
         veiculo.transfSuporteVisualCarga = Filho("SuporteCarga", carro.transform);
-        veiculo.listaItensTransfCarga = new List<GameObject>();
         veiculo.somLigandocarro = carro.AddComponent<AudioSource>();
         veiculo.somMotorParado = carro.AddComponent<AudioSource>();
         carro.AddComponent<Item>().sprite = Sprite("Carro teste");

@@ -46,6 +46,5 @@ public class GameController : MonoBehaviour
         regra2AcoesChamada = true;
         textRegra2Acoes.text = string.Format("{0}\n[{1}] {2}\n[{3}] {4}", nome, tecla1, acao1, tecla2, acao2);
         painelRegra2Acoes.position = Camera.main.WorldToScreenPoint(alvo.position);
-        painelRegra2Acoes.gameObject.SetActive(true);
     }
 }

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using TMPro;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using UnityStandardAssets.SceneUtils;
 
@@ -178,6 +179,18 @@ public class Cena
         Hospedeiro.SegurarEixos(x, z);
         Esperar(segundos);
         Hospedeiro.SegurarEixos(0, 0);
+    }
+
+    /// <summary>Drags the slot over the equipment slot and drops it on destino (null: on nothing).</summary>
+    public void Arrastar(SlotInventarioUI slot, GameObject destino)
+    {
+        var evento = new PointerEventData { position = new Vector2(slot.transform.position.x, slot.transform.position.y) };
+        slot.OnBeginDrag(evento);
+        evento.position = new Vector2(slotEquipamento.transform.position.x, slotEquipamento.transform.position.y);
+        slot.OnDrag(evento);
+        evento.pointerEnter = destino;
+        slot.OnEndDrag(evento);
+        Quadro();
     }
 
     public void Clique(float x, float y)

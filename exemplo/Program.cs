@@ -8,7 +8,6 @@ using System.Globalization;
 using System.Linq;
 using TMPro;
 using UnityEngine;
-using UnityEngine.EventSystems;
 
 public static class Program
 {
@@ -78,13 +77,7 @@ public static class Program
         {
             return "arrastar N equipamento|nada";
         }
-        var evento = new PointerEventData { position = new Vector2(slot.transform.position.x, slot.transform.position.y) };
-        slot.OnBeginDrag(evento);
-        evento.position = new Vector2(cena.slotEquipamento.transform.position.x, cena.slotEquipamento.transform.position.y);
-        slot.OnDrag(evento);
-        evento.pointerEnter = destino == "equipamento" ? cena.slotEquipamento.gameObject : null;
-        slot.OnEndDrag(evento);
-        cena.Quadro();
+        cena.Arrastar(slot, destino == "equipamento" ? cena.slotEquipamento.gameObject : null);
         return null;
     }
 

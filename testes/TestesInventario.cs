@@ -1,6 +1,5 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -14,16 +13,6 @@ public class TestesInventario
     SlotInventarioUI Slot(int i)
     {
         return inventario.contentTransform.GetChild(i).GetComponent<SlotInventarioUI>();
-    }
-
-    void Arrastar(SlotInventarioUI slot, GameObject destino)
-    {
-        var evento = new PointerEventData();
-        slot.OnBeginDrag(evento);
-        slot.OnDrag(evento);
-        evento.pointerEnter = destino;
-        slot.OnEndDrag(evento);
-        cena.Quadro();
     }
 
     [Fact]
@@ -72,7 +61,7 @@ public class TestesInventario
         SlotInventarioUI chave = Slot(2);
         Item item = chave.item;
 
-        Arrastar(chave, cena.slotEquipamento.gameObject);
+        cena.Arrastar(chave, cena.slotEquipamento.gameObject);
         Assert.Same(cena.slotEquipamento.transform, chave.transform.parent);
         Assert.Same(cena.slotEquipamento.transform, item.transform.parent);
         Assert.Equal((95f, 95f), (chave.GetComponent<RectTransform>().sizeDelta.x, chave.GetComponent<RectTransform>().sizeDelta.y));
@@ -80,7 +69,7 @@ public class TestesInventario
         Assert.False(chave.textQtd.gameObject.activeSelf);
         Assert.True(chave.image.raycastTarget);
 
-        Arrastar(chave, null);
+        cena.Arrastar(chave, null);
         Assert.Same(inventario.contentTransform, chave.transform.parent);
         Assert.Same(inventario.transfInventario, item.transform.parent);
         Assert.Contains(item, inventario.listaItens);
@@ -92,12 +81,12 @@ public class TestesInventario
     {
         cena.Tecla(KeyCode.I);
         SlotInventarioUI metal = Slot(0);
-        Arrastar(metal, cena.slotEquipamento.gameObject);
+        cena.Arrastar(metal, cena.slotEquipamento.gameObject);
         Assert.Same(inventario.contentTransform, metal.transform.parent);
         Assert.Equal(1, inventario.listaItens.Count(i => i == metal.item));
 
         Transform pai = cena.slotEquipamento.transform.parent;
-        Arrastar(cena.slotEquipamento, null);
+        cena.Arrastar(cena.slotEquipamento, null);
         Assert.Same(pai, cena.slotEquipamento.transform.parent);
     }
 

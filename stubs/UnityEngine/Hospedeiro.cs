@@ -104,9 +104,14 @@ namespace UnityEngine
             return desenhos.ToList();
         }
 
+        internal static IEnumerable<GameObject> Ativos()
+        {
+            return objetos.Where(o => o.ativoNaHierarquia);
+        }
+
         static List<MonoBehaviour> Scripts(bool soHabilitados)
         {
-            return objetos.Where(o => o.ativoNaHierarquia).SelectMany(o => o.componentes.OfType<MonoBehaviour>()).Where(c => c.enabled || !soHabilitados).ToList();
+            return Ativos().SelectMany(o => o.componentes.OfType<MonoBehaviour>()).Where(c => c.enabled || !soHabilitados).ToList();
         }
 
         static void Chamar(MonoBehaviour c, string nome)

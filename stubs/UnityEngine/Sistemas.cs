@@ -86,7 +86,7 @@ namespace UnityEngine
     {
         static IEnumerable<T> Colisores<T>() where T : Collider
         {
-            return Hospedeiro.objetos.Where(o => o.ativoNaHierarquia).SelectMany(o => o.componentes.OfType<T>()).Where(c => c.enabled);
+            return Hospedeiro.Ativos().SelectMany(o => o.componentes.OfType<T>()).Where(c => c.enabled);
         }
 
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
@@ -141,7 +141,7 @@ namespace UnityEngine
 
         public static Camera main
         {
-            get { return Hospedeiro.objetos.Where(o => o.ativoNaHierarquia).Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled); }
+            get { return Hospedeiro.Ativos().Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled); }
         }
 
         public Vector3 WorldToScreenPoint(Vector3 position)

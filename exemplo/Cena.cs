@@ -87,6 +87,8 @@ public class Cena
         Item cobre = Recurso("Cobre bruto", GameController.Recurso.CobreBruto, 3, inventario.transfInventario);
         Item chave = Item("Chave", 1, 1, inventario.transfInventario);
         chave.tipoSlot = GameController.TipoSlotInventarioUI.Equipamento;
+        chave.prefab3dNormal = new GameObject("Chave");
+        Hospedeiro.Prefab(chave.prefab3dNormal);
         inventario.listaItens.AddRange(new[] { metal, cobre, chave });
         #endregion
 

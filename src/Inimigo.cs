@@ -102,7 +102,7 @@ public class Inimigo : MonoBehaviour
                 // Escolher um novo ponto dentro de uma área pré-mascarada.
                 moveTarget = new Vector3(
                     Random.Range(minAreaX, maxAreaX),
-                    0,
+                    transform.position.y,
                     Random.Range(minAreaZ, maxAreaZ)
                 );
                 isMoving = true;

@@ -214,8 +214,12 @@ public class Inventario : MonoBehaviour
                             }
                             Destroy(listaItens[i].gameObject);
                             listaItens.Remove(listaItens[i]);
-                            CalculaPeso();
                         }
+                        else if (listaItens[i].slotInventarioUI != null)
+                        {
+                            listaItens[i].slotInventarioUI.textQtd.text = listaItens[i].quantidade.ToString();
+                        }
+                        CalculaPeso();
                         return;
                     }
                 }
@@ -256,6 +260,11 @@ public class Inventario : MonoBehaviour
         if (inventario.estrutura.transfInventario == null)
         {
             GameController.gameController.EnviarMensagemEvento(inventario.estrutura.name + " não aceita recursos", Color.gray);
+            return;
+        }
+
+        if (!Item.gameObject.GetComponent<Recurso>())
+        {
             return;
         }
 
@@ -342,6 +351,11 @@ public class Inventario : MonoBehaviour
             return;
         }
 
+        if (!Item.gameObject.GetComponent<Recurso>())
+        {
+            return;
+        }
+
         bool contabilizou = false;
 
         foreach (Item item in veiculo.listaItens)
@@ -349,6 +363,7 @@ public class Inventario : MonoBehaviour
             if (item.gameObject.GetComponent<Recurso>() && item.gameObject.GetComponent<Recurso>().tipoRecurso == Item.gameObject.GetComponent<Recurso>().tipoRecurso)
             {
                 item.quantidade += System.Convert.ToInt32(textQtdItemSlider.text);
+                Item.quantidade -= System.Convert.ToInt32(textQtdItemSlider.text);
                 item.slotInventarioUI.textQtd.text = item.quantidade.ToString();
 
                 if (item.quantidade == 0)
@@ -356,9 +371,16 @@ public class Inventario : MonoBehaviour
                     Destroy(item.slotInventarioUI.gameObject);
                     veiculo.listaItens.Remove(item);
                 }
-                Destroy(Item.slotInventarioUI.gameObject);
-                Destroy(Item.gameObject);
-                listaItens.Remove(Item);
+                if (Item.quantidade == 0)
+                {
+                    Destroy(Item.slotInventarioUI.gameObject);
+                    Destroy(Item.gameObject);
+                    listaItens.Remove(Item);
+                }
+                else
+                {
+                    Item.slotInventarioUI.textQtd.text = Item.quantidade.ToString();
+                }
                 contabilizou = true;
                 break;
             }
@@ -386,7 +408,7 @@ public class Inventario : MonoBehaviour
     {
         AdicionarItemInventarioPlayer(item, item.quantidade);
         Item itemProcurado = item;
-        Item itemDaEstrutura = estrutura.listaItens.Find((Item a) => a.itemName == itemProcurado.itemName);
+        Item itemDaEstrutura = estrutura.listaItens.Find((Item a) => a == itemProcurado);
         if (itemDaEstrutura.slotInventarioUI != null)
         {
             Destroy(itemDaEstrutura.slotInventarioUI.gameObject);
@@ -402,7 +424,7 @@ public class Inventario : MonoBehaviour
     {
         AdicionarItemInventarioPlayer(item, item.quantidade);
         Item itemProcurado = item;
-        Item itemDoVeiculo = veiculo.listaItens.Find((Item a) => a.itemName == itemProcurado.itemName);
+        Item itemDoVeiculo = veiculo.listaItens.Find((Item a) => a == itemProcurado);
         if (itemDoVeiculo.slotInventarioUI != null)
         {
             Destroy(itemDoVeiculo.slotInventarioUI.gameObject);
@@ -678,8 +700,11 @@ public class Inventario : MonoBehaviour
                                 if (estrutura.listaItens[j].GetComponent<Recurso>().tipoRecurso == recursosNecessariosEmerg[i].tipoRecurso)
                                 {
                                     recursoExistente = estrutura.listaItens[j].quantidade;
-                                    contarSeOrecursoOk++;
-                                    recursoSomadoOk = true;
+                                    if (recursoExistente >= recursosNecessariosEmerg[i].quantidade)
+                                    {
+                                        contarSeOrecursoOk++;
+                                        recursoSomadoOk = true;
+                                    }
                                     break;
                                 }
                             }
@@ -908,7 +933,7 @@ public class Inventario : MonoBehaviour
     #region reducao de velocidade player por peso
     void CarregandoPeso()
     {
-        float a = Mathf.InverseLerp(85, capacidadeMaxPeso, pesoAtual);
+        float a = Mathf.InverseLerp(capacidadeMaxPeso * 0.85f, capacidadeMaxPeso, pesoAtual);
         a = Mathf.Clamp01(a);
 
         if (pesoAtual > capacidadeMaxPeso * 0.85f)

@@ -109,6 +109,11 @@ public class TestesEstruturas
     public void T_com_pilha_inteira_move_o_slot_e_com_parte_soma_ao_que_a_oficina_tem()
     {
         AbrirOficina();
+        Transferir(inventario.contentTransform, 2);
+        Assert.Equal(3, inventario.listaItens.Count);
+        Assert.Single(cena.oficina.listaItens);
+        Assert.Null(inventario.slotSelecionado);
+
         Item cobre = inventario.listaItens[1];
         Transferir(inventario.contentTransform, 1);
         Assert.Same(cobre, cena.oficina.listaItens[1]);
@@ -149,6 +154,10 @@ public class TestesEstruturas
             ("Pintura R$ 20", verde, false),
         }, Tarefas());
         Assert.Equal("20", inventario.textRecompensaTotal.text);
+        Assert.False(cena.tarefasMotor.tarefaReparo.pronto_p_reparar);
+
+        Transferir(inventario.contentTransform, 1, 1);
+        Assert.Equal(("CobreBruto: 1/2", vermelho, false), Tarefas()[2]);
         Assert.False(cena.tarefasMotor.tarefaReparo.pronto_p_reparar);
 
         Transferir(inventario.contentTransform, 1);

@@ -50,6 +50,12 @@ public class TestesMundo
         Assert.True(inventario.UIInventarioEstrutura.activeSelf);
         Assert.Equal("Carro teste", inventario.TextNomeEstrutura.text);
 
+        Item chave = inventario.listaItens[2];
+        chave.slotInventarioUI.slotSelec();
+        cena.Tecla(KeyCode.T);
+        Assert.Empty(cena.veiculo.listaItens);
+        Assert.Same(inventario.contentTransform, chave.slotInventarioUI.transform.parent);
+
         inventario.contentTransform.GetChild(1).GetComponent<SlotInventarioUI>().slotSelec();
         cena.Tecla(KeyCode.T);
         Assert.Equal("Cobre bruto", cena.veiculo.listaItens.Single().itemName);
@@ -74,14 +80,47 @@ public class TestesMundo
     }
 
     [Fact]
+    public void T_com_parte_de_um_recurso_que_o_carro_ja_tem_soma_a_parte_e_o_resto_fica()
+    {
+        Inventario inventario = cena.inventario;
+        cena.Andar(0, 1, 4.5f);
+        cena.Tecla(KeyCode.F);
+        inventario.listaItens[0].slotInventarioUI.slotSelec();
+        cena.Tecla(KeyCode.T);
+        cena.Tecla(KeyCode.F);
+        cena.Andar(0, -1, 4.5f);
+        cena.Andar(1, 0, 4.5f);
+        cena.Tecla(KeyCode.F);
+        inventario.contentEstrutura.GetChild(0).GetComponent<SlotInventarioUI>().slotSelec();
+        cena.Tecla(KeyCode.T);
+        cena.Tecla(KeyCode.F);
+        cena.Andar(-1, 0, 5.2f);
+        cena.Andar(0, 1, 5.2f);
+        cena.Tecla(KeyCode.F);
+
+        Item metal = inventario.listaItens.Single(i => i.itemName == "Metal bruto");
+        metal.slotInventarioUI.slotSelec();
+        inventario.sliderDivisorItens.value = 10;
+        inventario.AlterandoValorSliderDivisorItens();
+        cena.Tecla(KeyCode.T);
+        Assert.Equal(15, cena.veiculo.listaItens.Single().quantidade);
+        Assert.Contains(metal, inventario.listaItens);
+        Assert.Equal(30, metal.quantidade);
+        Assert.Equal("30", metal.slotInventarioUI.textQtd.text);
+        Assert.Equal("67/100", inventario.textPeso.text);
+    }
+
+    [Fact]
     public void Inimigo_patrulha_persegue_ataca_e_perde_o_jogador()
     {
         Random.InitState(7);
         Inimigo inimigo = cena.inimigo;
+        inimigo.transform.position = new Vector3(0, 1, -20);
         Animator animator = Animator(inimigo.transform.GetChild(0));
         cena.Esperar(1);
         Vector3 posicao = inimigo.transform.position;
         Assert.NotEqual(-20f, posicao.z);
+        Assert.Equal(1, posicao.y, 3);
         Assert.InRange(posicao.x, -3, 3);
         Assert.InRange(posicao.z, -23, -17);
         Assert.False(inimigo.avistouPlayer);

@@ -195,6 +195,13 @@ public class Cena
         Quadro();
     }
 
+    /// <summary>Moves the split slider; its value-changed event calls AlterandoValorSliderDivisorItens, as in the scene.</summary>
+    public void Divisor(float valor)
+    {
+        inventario.sliderDivisorItens.value = valor;
+        inventario.AlterandoValorSliderDivisorItens();
+    }
+
     public void Clique(float x, float y)
     {
         Hospedeiro.Mouse(new Vector3(x, y, 0), true);

@@ -38,10 +38,7 @@ public static class Program
                 case "esperar": cena.Esperar(N(1)); return null;
                 case "selecionar": Slot(cena.inventario.contentTransform, c[1]).slotSelec(); break;
                 case "selecionarEstrutura": Slot(cena.inventario.contentEstrutura, c[1]).slotSelec(); break;
-                case "divisor":
-                    cena.inventario.sliderDivisorItens.value = N(1);
-                    cena.inventario.AlterandoValorSliderDivisorItens();
-                    break;
+                case "divisor": cena.Divisor(N(1)); break;
                 case "arrastar": return Arrastar(Slot(cena.inventario.contentTransform, c[1]), c[2]);
                 case "clique": cena.Clique(N(1), N(2)); return null;
                 case "gizmos": return string.Join("\n", Hospedeiro.DesenharGizmos());

@@ -23,8 +23,7 @@ public class TestesEstruturas
         content.GetChild(slot).GetComponent<SlotInventarioUI>().slotSelec();
         if (quantidade > 0)
         {
-            inventario.sliderDivisorItens.value = quantidade;
-            inventario.AlterandoValorSliderDivisorItens();
+            cena.Divisor(quantidade);
         }
         cena.Tecla(KeyCode.T);
     }

@@ -49,8 +49,7 @@ public class TestesInventario
         Assert.True(inventario.sliderDivisorItens.interactable);
         Assert.True(inventario.btnTranfereItem.interactable);
 
-        inventario.sliderDivisorItens.value = 2;
-        inventario.AlterandoValorSliderDivisorItens();
+        cena.Divisor(2);
         Assert.Equal("2", inventario.textQtdItemSlider.text);
     }
 

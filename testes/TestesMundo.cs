@@ -100,8 +100,7 @@ public class TestesMundo
 
         Item metal = inventario.listaItens.Single(i => i.itemName == "Metal bruto");
         metal.slotInventarioUI.slotSelec();
-        inventario.sliderDivisorItens.value = 10;
-        inventario.AlterandoValorSliderDivisorItens();
+        cena.Divisor(10);
         cena.Tecla(KeyCode.T);
         Assert.Equal(15, cena.veiculo.listaItens.Single().quantidade);
         Assert.Contains(metal, inventario.listaItens);

@@ -185,7 +185,7 @@ public class Inventario : MonoBehaviour
         slotUi.GetComponent<SlotInventarioUI>().item = item;
         slotUi.GetComponent<SlotInventarioUI>().textQtd.text = item.quantidade.ToString();
         slotUi.GetComponent<SlotInventarioUI>().image.sprite = item.sprite;
-        slotUi.GetComponent<SlotInventarioUI>().inventario = transform.GetComponent<Inventario>();
+        slotUi.GetComponent<SlotInventarioUI>().inventario = this;
         slotUi.GetComponent<SlotInventarioUI>().btnUIEstrutura = false;
 
         slotSelecionadoEstrutura = null;
@@ -307,11 +307,9 @@ public class Inventario : MonoBehaviour
 
         if (sliderDivisorItens.value == sliderDivisorItens.maxValue)
         {
-            Recurso itemRecurso = Item.gameObject.GetComponent<Recurso>();
             SlotInventarioUI itemUI = Item.slotInventarioUI;
             itemUI.transform.SetParent(contentEstrutura);
-            Item.slotInventarioUI = itemUI;
-            itemRecurso.transform.SetParent(estrutura.transfInventario);
+            Item.transform.SetParent(estrutura.transfInventario);
 
             estrutura.listaItens.Add(Item);
             listaItens.Remove(Item);
@@ -391,11 +389,9 @@ public class Inventario : MonoBehaviour
             return;
         }
 
-        Recurso itemRecurso = Item.gameObject.GetComponent<Recurso>();
         SlotInventarioUI itemUI = Item.slotInventarioUI;
         itemUI.transform.SetParent(contentEstrutura);
-        Item.slotInventarioUI = itemUI;
-        itemRecurso.transform.SetParent(veiculo.transfInventario);
+        Item.transform.SetParent(veiculo.transfInventario);
 
         itemUI.btnUIEstrutura = true;
 
@@ -407,8 +403,7 @@ public class Inventario : MonoBehaviour
     public void TransferirRecurso_Estrutura_p_Player(Item item)
     {
         AdicionarItemInventarioPlayer(item, item.quantidade);
-        Item itemProcurado = item;
-        Item itemDaEstrutura = estrutura.listaItens.Find((Item a) => a == itemProcurado);
+        Item itemDaEstrutura = estrutura.listaItens.Find(a => a == item);
         if (itemDaEstrutura.slotInventarioUI != null)
         {
             Destroy(itemDaEstrutura.slotInventarioUI.gameObject);
@@ -423,8 +418,7 @@ public class Inventario : MonoBehaviour
     public void TransferirRecurso_Veiculo_p_Player(Veiculo veiculo, Item item)
     {
         AdicionarItemInventarioPlayer(item, item.quantidade);
-        Item itemProcurado = item;
-        Item itemDoVeiculo = veiculo.listaItens.Find((Item a) => a == itemProcurado);
+        Item itemDoVeiculo = veiculo.listaItens.Find(a => a == item);
         if (itemDoVeiculo.slotInventarioUI != null)
         {
             Destroy(itemDoVeiculo.slotInventarioUI.gameObject);
@@ -530,7 +524,7 @@ public class Inventario : MonoBehaviour
             slot.GetComponent<SlotInventarioUI>().item.slotInventarioUI = slot.GetComponent<SlotInventarioUI>();
             slot.GetComponent<SlotInventarioUI>().textQtd.text = veiculo.listaItens[i].quantidade.ToString();
             slot.GetComponent<SlotInventarioUI>().image.sprite = veiculo.listaItens[i].sprite;
-            slot.GetComponent<SlotInventarioUI>().inventario = transform.GetComponent<Inventario>();
+            slot.GetComponent<SlotInventarioUI>().inventario = this;
             slot.GetComponent<SlotInventarioUI>().btnUIEstrutura = true;
         }
     }
@@ -544,7 +538,7 @@ public class Inventario : MonoBehaviour
             slot.GetComponent<SlotInventarioUI>().item.slotInventarioUI = slot.GetComponent<SlotInventarioUI>();
             slot.GetComponent<SlotInventarioUI>().textQtd.text = estrutura.listaItens[i].quantidade.ToString();
             slot.GetComponent<SlotInventarioUI>().image.sprite = estrutura.listaItens[i].sprite;
-            slot.GetComponent<SlotInventarioUI>().inventario = transform.GetComponent<Inventario>();
+            slot.GetComponent<SlotInventarioUI>().inventario = this;
             slot.GetComponent<SlotInventarioUI>().btnUIEstrutura = true;
         }
     }
@@ -561,7 +555,7 @@ public class Inventario : MonoBehaviour
             slot.GetComponent<SlotInventarioUI>().item.slotInventarioUI = slot.GetComponent<SlotInventarioUI>();
             slot.GetComponent<SlotInventarioUI>().textQtd.text = listaItens[i].quantidade.ToString();
             slot.GetComponent<SlotInventarioUI>().image.sprite = listaItens[i].sprite;
-            slot.GetComponent<SlotInventarioUI>().inventario = transform.GetComponent<Inventario>();
+            slot.GetComponent<SlotInventarioUI>().inventario = this;
             slot.GetComponent<SlotInventarioUI>().btnUIEstrutura = false;
         }
     }
@@ -675,9 +669,9 @@ public class Inventario : MonoBehaviour
             Item itemSelecionado = estrutura.GetComponent<DescarregarCarga>().item;
             if (itemSelecionado.tarefas != null)
             {
-                if (itemSelecionado.tarefas.tarefaReparo != null && itemSelecionado.tarefas.tarefaReparo.GetComponent<Reparo>().listaRecursosNecessarios != null)
+                if (itemSelecionado.tarefas.tarefaReparo != null && itemSelecionado.tarefas.tarefaReparo.listaRecursosNecessarios != null)
                 {
-                    List<RecursosNecessariosUI> recursosNecessariosEmerg = itemSelecionado.tarefas.tarefaReparo.GetComponent<Reparo>().listaRecursosNecessarios;
+                    List<RecursosNecessariosUI> recursosNecessariosEmerg = itemSelecionado.tarefas.tarefaReparo.listaRecursosNecessarios;
                     if (recursosNecessariosEmerg.Count > 0)
                     {
                         if (itemSelecionado.tarefas.tarefaReparo.reparado)
@@ -715,7 +709,7 @@ public class Inventario : MonoBehaviour
                                 recursoOk = true;
                             }
 
-                            itemSelecionado.tarefas.tarefaReparo.GetComponent<Reparo>().pronto_p_reparar = recursoOk;
+                            itemSelecionado.tarefas.tarefaReparo.pronto_p_reparar = recursoOk;
                             InstanciaTextUITarefa($"  {recursosNecessariosEmerg[i].tipoRecurso}: {recursoExistente}/{recursosNecessariosEmerg[i].quantidade}", recursoSomadoOk, true, false, itemSelecionado.tarefas.tarefaReparo.reparado);
                         }
 
@@ -723,7 +717,7 @@ public class Inventario : MonoBehaviour
                     else
                     {
                         InstanciaTextUITarefa($"Reparo R${itemSelecionado.tarefas.tarefaReparo.recompensa}", itemSelecionado.tarefas.tarefaReparo.reparado, false, true, false);
-                        itemSelecionado.tarefas.tarefaReparo.GetComponent<Reparo>().pronto_p_reparar = true;
+                        itemSelecionado.tarefas.tarefaReparo.pronto_p_reparar = true;
                     }
 
                 }
@@ -758,7 +752,7 @@ public class Inventario : MonoBehaviour
             if (concluido)
             {
                 txt.color = Color.gray;
-                txt.fontStyle = TMPro.FontStyles.Strikethrough;
+                txt.fontStyle = FontStyles.Strikethrough;
                 txt.fontSize = 20;
                 return;
             }
@@ -938,8 +932,7 @@ public class Inventario : MonoBehaviour
 
         if (pesoAtual > capacidadeMaxPeso * 0.85f)
         { 
-            float b = 2f - (a * (2f));
-            Player.player.currentSpeed = b;
+            Player.player.currentSpeed = 2f - a * 2f;
             return;
         }
 

@@ -147,7 +147,7 @@ public class Inventario : MonoBehaviour
 
     int ContabilizaOuCriaNovoItemInventarioPlayer(Item item, out string stringAcao)
     {
-        GameObject DirerenteItem = null;
+        GameObject novoItem = null;
 
         stringAcao = "";
         if (item.gameObject.GetComponent<Recurso>())
@@ -166,16 +166,16 @@ public class Inventario : MonoBehaviour
                     }
                 }
             }
-            DirerenteItem = Instantiate(item.gameObject, transfInventario);
-            listaItens.Add(DirerenteItem.GetComponent<Item>());
+            novoItem = Instantiate(item.gameObject, transfInventario);
+            listaItens.Add(novoItem.GetComponent<Item>());
         }
         else
         {
-            DirerenteItem = Instantiate(item.gameObject, transfInventario);
-            listaItens.Add(DirerenteItem.GetComponent<Item>());
+            novoItem = Instantiate(item.gameObject, transfInventario);
+            listaItens.Add(novoItem.GetComponent<Item>());
         }
         stringAcao = "Criou";
-        return VerificaPosicaoDoItemNaListaInventarioPlayer(DirerenteItem.GetComponent<Item>());
+        return VerificaPosicaoDoItemNaListaInventarioPlayer(novoItem.GetComponent<Item>());
     }
 
     void InstanciarbtnUIInventarioPlayer(Item item)
@@ -251,7 +251,7 @@ public class Inventario : MonoBehaviour
 
     #region metodos de manipulação Item inventario Estrutura
 
-    public void TransferirRecurso_Player_p_Estrutura(Item Item)
+    public void TransferirRecurso_Player_p_Estrutura(Item itemPlayer)
     {
         if (inventario.estrutura == null)
         {
@@ -263,7 +263,7 @@ public class Inventario : MonoBehaviour
             return;
         }
 
-        if (!Item.gameObject.GetComponent<Recurso>())
+        if (!itemPlayer.gameObject.GetComponent<Recurso>())
         {
             return;
         }
@@ -272,25 +272,25 @@ public class Inventario : MonoBehaviour
 
         foreach (Item item in estrutura.listaItens)
         {
-            if (item.gameObject.GetComponent<Recurso>() && item.gameObject.GetComponent<Recurso>().tipoRecurso == Item.gameObject.GetComponent<Recurso>().tipoRecurso)
+            if (item.gameObject.GetComponent<Recurso>() && item.gameObject.GetComponent<Recurso>().tipoRecurso == itemPlayer.gameObject.GetComponent<Recurso>().tipoRecurso)
             {
                 item.quantidade += (int)sliderDivisorItens.value;
-                Item.quantidade -= (int)sliderDivisorItens.value;
+                itemPlayer.quantidade -= (int)sliderDivisorItens.value;
                 item.slotInventarioUI.textQtd.text = item.quantidade.ToString();
 
-                if (Item.quantidade == 0)
+                if (itemPlayer.quantidade == 0)
                 {
                     ResetandoSliderDivisorItens();
 
-                    Destroy(Item.gameObject);
-                    listaItens.Remove(Item);
+                    Destroy(itemPlayer.gameObject);
+                    listaItens.Remove(itemPlayer);
                 }
                 else
                 {
-                    Item.slotInventarioUI.textQtd.text = Item.quantidade.ToString();
-                    sliderDivisorItens.value = Item.quantidade;
+                    itemPlayer.slotInventarioUI.textQtd.text = itemPlayer.quantidade.ToString();
+                    sliderDivisorItens.value = itemPlayer.quantidade;
                     sliderDivisorItens.maxValue = sliderDivisorItens.value;
-                    textQtdItemSlider.text = Item.quantidade.ToString();
+                    textQtdItemSlider.text = itemPlayer.quantidade.ToString();
                 }
                 contabilizou = true;
                 break;
@@ -307,37 +307,37 @@ public class Inventario : MonoBehaviour
 
         if (sliderDivisorItens.value == sliderDivisorItens.maxValue)
         {
-            SlotInventarioUI itemUI = Item.slotInventarioUI;
+            SlotInventarioUI itemUI = itemPlayer.slotInventarioUI;
             itemUI.transform.SetParent(contentEstrutura);
-            Item.transform.SetParent(estrutura.transfInventario);
+            itemPlayer.transform.SetParent(estrutura.transfInventario);
 
-            estrutura.listaItens.Add(Item);
-            listaItens.Remove(Item);
+            estrutura.listaItens.Add(itemPlayer);
+            listaItens.Remove(itemPlayer);
             itemUI.btnUIEstrutura = true;
         }
         else
         {
-            GameObject item = Instantiate(Item.gameObject, estrutura.transfInventario);
+            GameObject item = Instantiate(itemPlayer.gameObject, estrutura.transfInventario);
             item.GetComponent<Item>().quantidade = (int)sliderDivisorItens.value;
             estrutura.listaItens.Add(item.GetComponent<Item>());
 
 
-            Item.quantidade -= (int)sliderDivisorItens.value;
-            Item.slotInventarioUI.textQtd.text = Item.quantidade.ToString();
-            sliderDivisorItens.value = Item.quantidade;
+            itemPlayer.quantidade -= (int)sliderDivisorItens.value;
+            itemPlayer.slotInventarioUI.textQtd.text = itemPlayer.quantidade.ToString();
+            sliderDivisorItens.value = itemPlayer.quantidade;
             sliderDivisorItens.maxValue = sliderDivisorItens.value;
-            textQtdItemSlider.text = Item.quantidade.ToString();
+            textQtdItemSlider.text = itemPlayer.quantidade.ToString();
         }
-        if (Item.quantidade == 0)
+        if (itemPlayer.quantidade == 0)
         {
-            listaItens.Remove(Item);
-            Destroy(Item.gameObject);
+            listaItens.Remove(itemPlayer);
+            Destroy(itemPlayer.gameObject);
         }
         ApagarTodosUIContentEstrutura();
         CarregarTodosUIRecursosEstrutura();
         UIMostraTarefas();
     }
-    public void TransferirRecurso_Player_p_veiculo(Veiculo veiculo, Item Item)
+    public void TransferirRecurso_Player_p_veiculo(Veiculo veiculo, Item itemPlayer)
     {
         if (veiculo == null)
         {
@@ -349,7 +349,7 @@ public class Inventario : MonoBehaviour
             return;
         }
 
-        if (!Item.gameObject.GetComponent<Recurso>())
+        if (!itemPlayer.gameObject.GetComponent<Recurso>())
         {
             return;
         }
@@ -358,10 +358,10 @@ public class Inventario : MonoBehaviour
 
         foreach (Item item in veiculo.listaItens)
         {
-            if (item.gameObject.GetComponent<Recurso>() && item.gameObject.GetComponent<Recurso>().tipoRecurso == Item.gameObject.GetComponent<Recurso>().tipoRecurso)
+            if (item.gameObject.GetComponent<Recurso>() && item.gameObject.GetComponent<Recurso>().tipoRecurso == itemPlayer.gameObject.GetComponent<Recurso>().tipoRecurso)
             {
                 item.quantidade += System.Convert.ToInt32(textQtdItemSlider.text);
-                Item.quantidade -= System.Convert.ToInt32(textQtdItemSlider.text);
+                itemPlayer.quantidade -= System.Convert.ToInt32(textQtdItemSlider.text);
                 item.slotInventarioUI.textQtd.text = item.quantidade.ToString();
 
                 if (item.quantidade == 0)
@@ -369,15 +369,15 @@ public class Inventario : MonoBehaviour
                     Destroy(item.slotInventarioUI.gameObject);
                     veiculo.listaItens.Remove(item);
                 }
-                if (Item.quantidade == 0)
+                if (itemPlayer.quantidade == 0)
                 {
-                    Destroy(Item.slotInventarioUI.gameObject);
-                    Destroy(Item.gameObject);
-                    listaItens.Remove(Item);
+                    Destroy(itemPlayer.slotInventarioUI.gameObject);
+                    Destroy(itemPlayer.gameObject);
+                    listaItens.Remove(itemPlayer);
                 }
                 else
                 {
-                    Item.slotInventarioUI.textQtd.text = Item.quantidade.ToString();
+                    itemPlayer.slotInventarioUI.textQtd.text = itemPlayer.quantidade.ToString();
                 }
                 contabilizou = true;
                 break;
@@ -389,14 +389,14 @@ public class Inventario : MonoBehaviour
             return;
         }
 
-        SlotInventarioUI itemUI = Item.slotInventarioUI;
+        SlotInventarioUI itemUI = itemPlayer.slotInventarioUI;
         itemUI.transform.SetParent(contentEstrutura);
-        Item.transform.SetParent(veiculo.transfInventario);
+        itemPlayer.transform.SetParent(veiculo.transfInventario);
 
         itemUI.btnUIEstrutura = true;
 
-        listaItens.Remove(Item);
-        veiculo.listaItens.Add(Item);
+        listaItens.Remove(itemPlayer);
+        veiculo.listaItens.Add(itemPlayer);
 
         CalculaPeso();
     }
@@ -671,8 +671,8 @@ public class Inventario : MonoBehaviour
             {
                 if (itemSelecionado.tarefas.tarefaReparo != null && itemSelecionado.tarefas.tarefaReparo.listaRecursosNecessarios != null)
                 {
-                    List<RecursosNecessariosUI> recursosNecessariosEmerg = itemSelecionado.tarefas.tarefaReparo.listaRecursosNecessarios;
-                    if (recursosNecessariosEmerg.Count > 0)
+                    List<RecursosNecessariosUI> recursosNecessarios = itemSelecionado.tarefas.tarefaReparo.listaRecursosNecessarios;
+                    if (recursosNecessarios.Count > 0)
                     {
                         if (itemSelecionado.tarefas.tarefaReparo.reparado)
                         {
@@ -684,17 +684,17 @@ public class Inventario : MonoBehaviour
                         }
 
                         int contarSeOrecursoOk = 0;
-                        for (int i = 0; i < recursosNecessariosEmerg.Count; i++)
+                        for (int i = 0; i < recursosNecessarios.Count; i++)
                         {
                             int recursoExistente = 0;
                             bool recursoSomadoOk = false;
                             for (int j = 0; j < estrutura.listaItens.Count; j++)
                             {
 
-                                if (estrutura.listaItens[j].GetComponent<Recurso>().tipoRecurso == recursosNecessariosEmerg[i].tipoRecurso)
+                                if (estrutura.listaItens[j].GetComponent<Recurso>().tipoRecurso == recursosNecessarios[i].tipoRecurso)
                                 {
                                     recursoExistente = estrutura.listaItens[j].quantidade;
-                                    if (recursoExistente >= recursosNecessariosEmerg[i].quantidade)
+                                    if (recursoExistente >= recursosNecessarios[i].quantidade)
                                     {
                                         contarSeOrecursoOk++;
                                         recursoSomadoOk = true;
@@ -704,13 +704,13 @@ public class Inventario : MonoBehaviour
                             }
 
                             bool recursoOk = false;
-                            if (contarSeOrecursoOk == recursosNecessariosEmerg.Count)
+                            if (contarSeOrecursoOk == recursosNecessarios.Count)
                             {
                                 recursoOk = true;
                             }
 
                             itemSelecionado.tarefas.tarefaReparo.pronto_p_reparar = recursoOk;
-                            InstanciaTextUITarefa($"  {recursosNecessariosEmerg[i].tipoRecurso}: {recursoExistente}/{recursosNecessariosEmerg[i].quantidade}", recursoSomadoOk, true, false, itemSelecionado.tarefas.tarefaReparo.reparado);
+                            InstanciaTextUITarefa($"  {recursosNecessarios[i].tipoRecurso}: {recursoExistente}/{recursosNecessarios[i].quantidade}", recursoSomadoOk, true, false, itemSelecionado.tarefas.tarefaReparo.reparado);
                         }
 
                     }
@@ -927,12 +927,12 @@ public class Inventario : MonoBehaviour
     #region reducao de velocidade player por peso
     void CarregandoPeso()
     {
-        float a = Mathf.InverseLerp(capacidadeMaxPeso * 0.85f, capacidadeMaxPeso, pesoAtual);
-        a = Mathf.Clamp01(a);
+        float excessoPeso = Mathf.InverseLerp(capacidadeMaxPeso * 0.85f, capacidadeMaxPeso, pesoAtual);
+        excessoPeso = Mathf.Clamp01(excessoPeso);
 
         if (pesoAtual > capacidadeMaxPeso * 0.85f)
         { 
-            Player.player.currentSpeed = 2f - a * 2f;
+            Player.player.currentSpeed = 2f - excessoPeso * 2f;
             return;
         }
 

@@ -46,12 +46,12 @@ public class SlotInventarioUI : MonoBehaviour, IBeginDragHandler, IDragHandler, 
             // first, and a match returns before the structure is searched.
             if (item.transform.parent.parent.GetComponent<Veiculo>())
             {
-                Veiculo veiculoEmQWuestao = item.transform.parent.parent.GetComponent<Veiculo>();
-                for (int f = 0; f < veiculoEmQWuestao.transfInventario.childCount; f++)
+                Veiculo veiculoEmQuestao = item.transform.parent.parent.GetComponent<Veiculo>();
+                for (int f = 0; f < veiculoEmQuestao.transfInventario.childCount; f++)
                 {
-                    if (veiculoEmQWuestao.transfInventario.GetChild(f).GetComponent<Item>().slotInventarioUI == this)
+                    if (veiculoEmQuestao.transfInventario.GetChild(f).GetComponent<Item>().slotInventarioUI == this)
                     {
-                        inventario.slotInventarioUISelet = veiculoEmQWuestao.transfInventario.GetChild(f).GetComponent<Item>().slotInventarioUI;
+                        inventario.slotInventarioUISelet = veiculoEmQuestao.transfInventario.GetChild(f).GetComponent<Item>().slotInventarioUI;
                         inventario.slotSelecionadoEstrutura = f;
                         inventario.slotSelecionado = null;
                         return;

@@ -4,8 +4,6 @@
 using TMPro;
 using UnityEngine;
 
-using static GameController;
-
 public class RecursosNecessariosUI : MonoBehaviour
 {
     public GameController.Recurso tipoRecurso;
